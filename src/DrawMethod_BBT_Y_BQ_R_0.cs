@@ -8,8 +8,6 @@ using MainFormWithIterface;
 using System.Drawing;
 using System.Web.UI.WebControls;
 
-using DrawMethod_BBT_Y_BQ_R_0;
-
 using Point = Mrx.Plugin.Point;
 
 
