@@ -67,7 +67,7 @@ namespace DrawMethod_BBT_Y_BQ_R_0
 
                 //图板绘制坐标构造
                 //实体一
-                Point[] verts1 = new Mrx.Plugin.Point[]
+                Point[] verts1 = new Point[]
                 {
 					new Point(W1,  C - BC,    A - D+H),
                     new Point(W1,  C - BC,    A - D),
@@ -75,7 +75,7 @@ namespace DrawMethod_BBT_Y_BQ_R_0
                     new Point(W1,  C,  A - D+H),
                 };
                 //实体二
-                Point[] verts2 = new Mrx.Plugin.Point[]
+                Point[] verts2 = new Point[]
                 {
 					new Point(W1-BQW3,  C - E - BC,    B - D+H),
                     new Point(W1-BQW3,  C - E - BC,    B - D),
@@ -83,7 +83,7 @@ namespace DrawMethod_BBT_Y_BQ_R_0
                     new Point(W1-BQW3,  C- E,   B- D+H),
                 };
                 //实体三
-                Point[] verts3 = new Mrx.Plugin.Point[]
+                Point[] verts3 = new Point[]
                 {
 					new Point(W1-BQW3,  C - E - BC,    B - D+BQH1),
                     new Point(W1-BQW3,  C - E - BC,    B - D),
@@ -91,7 +91,7 @@ namespace DrawMethod_BBT_Y_BQ_R_0
                     new Point(W1-BQW3,  C- E, B- D+BQH1),
                 };
                 //实体四
-                Point[] verts4 = new Mrx.Plugin.Point[]
+                Point[] verts4 = new Point[]
                 {
 					new Point(BQW1,  -w + C- BC,    q - D+BQH1),
                     new Point(BQW1,  -w + C - BC,    q- D),
